@@ -43,6 +43,7 @@ public class RequestInterstitial : MonoBehaviour {
 
 		// Subscribed on each new ad, so closing any shown ad starts loading the next one.
 		interstitial.AdClosed += HandleAdClosed;
+		interstitial.AdFailedToLoad += HandleAdFailedToLoad;
 	}
 
 	void HandleAdClosed (object sender, System.EventArgs e) {

@@ -77,10 +77,10 @@ namespace GoogleMobileAds.Api {
 		// A request without an ad unit fails, as the service's would.
 		public void LoadAd (AdRequest request) {
 			Engine.Later (() => {
-				if (string.IsNullOrEmpty (adUnitId))
+				loaded = !string.IsNullOrEmpty (adUnitId);
+				Engine.Print (loaded ? "ad: interstitial loaded" : "ad: interstitial failed to load");
+				if (!loaded)
 					AdFailedToLoad?.Invoke (this, new AdFailedToLoadEventArgs { Message = "no ad unit" });
-				else
-					loaded = true;
 			});
 		}
 

@@ -10,6 +10,12 @@ public static class Player {
 	static bool registered;
 
 	public static void Start (string scene, int coins = 0) {
+		Reset (coins);
+		Load (scene);
+	}
+
+	// A new run, with what a player would have saved.
+	public static void Reset (int coins = 0) {
 		if (!registered) {
 			Scenes.Register ();
 			registered = true;
@@ -17,6 +23,9 @@ public static class Player {
 		Engine.Reset ();
 		PlayerPrefs.SetInt ("LinkedID", 1);
 		PlayerPrefs.SetInt ("TotalMoney", coins);
+	}
+
+	public static void Load (string scene) {
 		Engine.LoadScene (scene);
 		Engine.Frame ();
 	}
@@ -40,5 +49,13 @@ public static class Player {
 
 	public static int Count (string line) {
 		return Engine.printed.Count (l => l == line);
+	}
+}
+
+public static class Touching {
+	// One frame of a touch on the named object.
+	public static void Touch (string name, TouchPhase phase) {
+		Vector3 p = Camera.main.WorldToScreenPoint (GameObject.Find (name).transform.position);
+		Engine.Frame (new[] { new Touch { position = p, phase = phase } });
 	}
 }
