@@ -7,7 +7,7 @@ using System.Reflection;
 
 namespace UnityEngine {
 	public class Object {
-		public string name;
+		public virtual string name { get; set; }
 		internal bool destroyed;
 
 		// A destroyed object compares equal to null, as in the engine.
@@ -167,6 +167,12 @@ namespace UnityEngine {
 
 		public Transform transform {
 			get { return gameObject.transform; }
+		}
+
+		// A component's name is its object's.
+		public override string name {
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
 		}
 
 		public string tag {
