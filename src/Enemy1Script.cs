@@ -81,6 +81,11 @@ public class Enemy1Script : MonoBehaviour {
 			// Outside active play, damage timing, the radar and jumping all freeze.
 			if (!gameDone && !gamePaused && gameStarted && !gameOver) {
 				healthBar.SetActive (true);				
+				// Bites while the player is within hitDist, and jumps at the player while out of reach.
+				canDealDamage = Vector3.Distance (transform.position, player.transform.position) < hitDist;
+				if (!canDealDamage) {
+					Jump (player.transform.position);
+				}
 				CheckDealDamage ();
 				
 				CheckRadar ();

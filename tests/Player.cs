@@ -55,7 +55,10 @@ public static class Player {
 public static class Touching {
 	// One frame of a touch on the named object.
 	public static void Touch (string name, TouchPhase phase) {
-		Vector3 p = Camera.main.WorldToScreenPoint (GameObject.Find (name).transform.position);
-		Engine.Frame (new[] { new Touch { position = p, phase = phase } });
+		At (Camera.main.WorldToScreenPoint (GameObject.Find (name).transform.position), phase);
+	}
+
+	public static void At (Vector2 screenPoint, TouchPhase phase) {
+		Engine.Frame (new[] { new Touch { position = screenPoint, phase = phase } });
 	}
 }
