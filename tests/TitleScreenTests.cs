@@ -42,7 +42,7 @@ public class TitleScreenTests {
 	}
 
 	[Fact]
-	public void TheDeviceIsReportedUntilASuccess () {
+	public async Task TheDeviceIsReportedUntilASuccess () {
 		var listener = new TcpListener (IPAddress.Loopback, 0);
 		listener.Start ();
 		Task<string> request = Task.Run (() => {
@@ -66,7 +66,7 @@ public class TitleScreenTests {
 				System.Threading.Thread.Sleep (10);
 			}
 			Assert.Equal (1, PlayerPrefs.GetInt ("LinkedID"));
-			Assert.Contains ("game=AlienWar&deviceid=" + SystemInfo.deviceUniqueIdentifier + " ", request.Result);
+			Assert.Contains ("game=AlienWar&deviceid=" + SystemInfo.deviceUniqueIdentifier + " ", await request);
 			Engine.LoadScene ("TitleScreen");
 			Engine.Frame ();
 			Assert.Equal (1, PlayerPrefs.GetInt ("LinkedID"));

@@ -147,6 +147,7 @@ namespace UnityEngine {
 			var c = new T ();
 			c.gameObject = this;
 			components.Add (c);
+			Engine.Wake (this);
 			return c;
 		}
 
