@@ -26,6 +26,7 @@ public class LevelTests {
 	public void StartGivesAmmoByTheGunAndReusesTheAdManagerAndLoadScreen () {
 		Player.Reset ();
 		PlayerPrefs.SetInt ("CurrentGun", 3);
+		PlayerPrefs.SetInt ("CurrentSkin", 2);
 		PlayerPrefsX.SetIntArray ("Levels", new[] { 1, 1, 1, 0 });
 		Player.Load ("LevelSelect");
 		GameObject ads = Player.Find ("AdManager");
@@ -35,6 +36,7 @@ public class LevelTests {
 		Assert.Equal ("Level3", Application.loadedLevelName);
 		Assert.Equal ("500", Player.Text ("AmmoText"));
 		Assert.Equal ("0", Player.Text ("MoneyText"));
+		Assert.Equal ("skin 2", Player.Find ("Player").GetComponent<SpriteRenderer> ().sprite.name);
 		Assert.Same (ads, Player.Find ("AdManager"));
 		Assert.True (loadScreen != null && !loadScreen.activeSelf);
 	}
