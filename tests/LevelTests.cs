@@ -22,6 +22,13 @@ public class LevelTests {
 		Player.Do ("tap ShootButton", "tap ShootButton", "tap ShootButton");
 	}
 
+	// Level1 with ten coins saved: the hut's first enemy jumps at the player and is killed.
+	static void StartWithTenCoinsAndKillTheFirstEnemy () {
+		Player.Start ("Level1", 10);
+		Player.Do ("wait 300");
+		KillTheEnemyAtThePlayer ();
+	}
+
 	[Fact]
 	public void StartGivesAmmoByTheGunAndReusesTheAdManagerAndLoadScreen () {
 		Player.Reset ();
@@ -119,9 +126,7 @@ public class LevelTests {
 
 	[Fact]
 	public void LosingShowsTheMoneyAndKillBonusSavesOnceAndRestartsOrGoesToTheMenu () {
-		Player.Start ("Level1", 10);
-		Player.Do ("wait 300");
-		KillTheEnemyAtThePlayer ();
+		StartWithTenCoinsAndKillTheFirstEnemy ();
 		Player.Do ("wait 1500");
 		Assert.True (Game.gameOver);
 		Assert.Equal ("1", Player.Text ("LoseMoney"));
@@ -141,9 +146,7 @@ public class LevelTests {
 
 	[Fact]
 	public void DestroyingEveryHutAndEnemyWinsAndSharesTheMoneyWithTheBonus () {
-		Player.Start ("Level1", 10);
-		Player.Do ("wait 300");
-		KillTheEnemyAtThePlayer ();
+		StartWithTenCoinsAndKillTheFirstEnemy ();
 		for (int i = 0; i < 5; i++)
 			Player.Do ("tap ShootButton");
 		Player.Do ("wait 2");
