@@ -40,7 +40,8 @@ public static class Commands {
 		return float.Parse (s, CultureInfo.InvariantCulture);
 	}
 
-	static void Touch (Vector2 position, TouchPhase phase) {
+	// One frame of a touch at a point on screen.
+	public static void Touch (Vector2 position, TouchPhase phase) {
 		Engine.Frame (new[] { new Touch { position = position, phase = phase } });
 	}
 
@@ -48,7 +49,7 @@ public static class Commands {
 	static void Tap (string name) {
 		GameObject go = GameObject.Find (name);
 		Vector3 p = go == null ? new Vector3 (-1, -1) : Camera.main.WorldToScreenPoint (go.transform.position);
-		if (p.x < 0 || p.y < 0 || p.x > Screen.width || p.y > Screen.height) {
+		if (!OnScreen (p)) {
 			Engine.Print ("not on screen: " + name);
 			return;
 		}
@@ -66,12 +67,16 @@ public static class Commands {
 		Engine.Frame ();
 	}
 
+	static bool OnScreen (Vector3 p) {
+		return p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height;
+	}
+
 	// The scene's name and every text on screen.
 	static void Show () {
 		Engine.Print ("showing: " + Application.loadedLevelName);
 		foreach (TextMesh t in UnityEngine.Object.FindObjectsOfType (typeof(TextMesh)) as TextMesh[]) {
 			Vector3 p = Camera.main.WorldToScreenPoint (t.transform.position);
-			if (t.text.Length > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height) {
+			if (t.text.Length > 0 && OnScreen (p)) {
 				Engine.Print ("  " + t.gameObject.name + ": " + t.text);
 			}
 		}

@@ -51,12 +51,12 @@ public class LevelTests {
 	[Fact]
 	public void DraggingInTheLowerLeftMovesAndTurnsThePlayerAndTheCameraFollows () {
 		Player.Start ("Level1");
-		Touching.At (new Vector2 (200, 400), TouchPhase.Began);
+		Commands.Touch (new Vector2 (200, 400), TouchPhase.Began);
 		GameObject throttle = Player.Find ("ThrottleBase");
 		Assert.True (throttle.GetComponent<SpriteRenderer> ().enabled);
 		Assert.True (Vector3.Distance (new Vector2 (200, 400), (Vector2)Camera.main.WorldToScreenPoint (throttle.transform.position)) < 1);
 		for (int i = 1; i <= 30; i++)
-			Touching.At (new Vector2 (200 + 5 * i, 400 + 5 * i), TouchPhase.Moved);
+			Commands.Touch (new Vector2 (200 + 5 * i, 400 + 5 * i), TouchPhase.Moved);
 		Vector3 moved = Player.Find ("Player").transform.position;
 		Assert.True (moved.x > 0.3f && Mathf.Abs (moved.x - moved.y) < 0.01f);
 		Vector3 facing = Player.Find ("Player").transform.right;

@@ -55,10 +55,6 @@ public static class Player {
 public static class Touching {
 	// One frame of a touch on the named object.
 	public static void Touch (string name, TouchPhase phase) {
-		At (Camera.main.WorldToScreenPoint (GameObject.Find (name).transform.position), phase);
-	}
-
-	public static void At (Vector2 screenPoint, TouchPhase phase) {
-		Engine.Frame (new[] { new Touch { position = screenPoint, phase = phase } });
+		Commands.Touch (Camera.main.WorldToScreenPoint (GameObject.Find (name).transform.position), phase);
 	}
 }
