@@ -162,6 +162,10 @@ public class Enemy1Script : MonoBehaviour {
 	public void GetDamage (float value)
 	
 	{		
+		// A second hit in the frame of death finds it already dead, and the death is paid once.
+		if (currentHealth <= 0) {
+			return;
+		}
 		currentHealth -= value;
 		
 		if (currentHealth <= 0) {		

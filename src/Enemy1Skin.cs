@@ -19,7 +19,7 @@ public class Enemy1Skin : MonoBehaviour {
 			
 			currentBaseState = anim.GetCurrentAnimatorStateInfo(0);
 			
-			if (currentBaseState.shortNameHash == idleState) {
+			if (currentBaseState.fullPathHash == idleState) {
 				attack = false;
 			}
 			

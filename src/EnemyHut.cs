@@ -72,6 +72,9 @@ public class EnemyHut : MonoBehaviour {
 	}
 
 	public void GetDamage (float value) {
+		if (currentHealth <= 0) {
+			return;
+		}
 		currentHealth -= value;
 
 		if (currentHealth <= 0) {

@@ -416,7 +416,7 @@ public class GameManager : MonoBehaviour
 			}
 			if (soundHit && touch.phase == TouchPhase.Ended) {
 
-				hit.transform.GetComponent<SoundButtonState> ().ChangeState ();
+				GameObject.Find ("PauseSoundButton").GetComponent<SoundButtonState> ().ChangeState ();
 			}
 			if (closeHit && touch.phase == TouchPhase.Ended) {
 				clickSound.GetComponent<SoundPlayer> ().PlaySound ();

@@ -33,6 +33,9 @@ public class RequestInterstitial : MonoBehaviour {
 	}
 
 	public void LoadInterstitial () {
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
 		interstitial = new InterstitialAd (adUnitId);
 
 		dateTime = new System.DateTime (year, month, day);

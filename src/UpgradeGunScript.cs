@@ -316,7 +316,7 @@ public class UpgradeGunScript : MonoBehaviour {
 							ShowBuyPanel();
 							break;
 					}
-				} else {
+				} else if (touch.phase == TouchPhase.Began) {
 					alertSound.GetComponent<SoundPlayer>().PlaySound();
 				}					
 				

@@ -327,7 +327,7 @@ public class UpgradesScript : MonoBehaviour {
 							ShowBuyPanel();
 							break;
 					}
-				} else {
+				} else if (touch.phase == TouchPhase.Began) {
 					alertSound.GetComponent<SoundPlayer>().PlaySound();
 				}					
 				

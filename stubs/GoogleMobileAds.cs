@@ -88,6 +88,12 @@ namespace GoogleMobileAds.Api {
 			return loaded;
 		}
 
+		// A destroyed ad raises no more events.
+		public void Destroy () {
+			AdClosed = null;
+			AdFailedToLoad = null;
+		}
+
 		// The player closes a shown ad on a later frame.
 		public void Show () {
 			loaded = false;

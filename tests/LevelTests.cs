@@ -93,7 +93,12 @@ public class LevelTests {
 		Assert.Null (Player.Find ("Bullet(Clone)"));
 		EnemyHut hut = Player.Find ("Hut1").GetComponent<EnemyHut> ();
 		int enemies = hut.currentEnemies;
-		Player.Do ("tap ShootButton", "tap ShootButton");
+		// The last two bullets hit in one frame: the enemy dies once.
+		Player.Do ("tap ShootButton");
+		PlayerScript shooter = Player.Find ("Player").GetComponent<PlayerScript> ();
+		for (int i = 0; i < 2; i++)
+			(Object.Instantiate (shooter.bullet) as GameObject).transform.position = shooter.gunPoint.position;
+		Player.Do ("wait 1");
 		Assert.NotNull (Player.Find ("EnemyDiePose(Clone)"));
 		Assert.Equal ("+1", Player.Text ("MoneyCollect(Clone)"));
 		Assert.Equal ("1", Player.Text ("MoneyText"));

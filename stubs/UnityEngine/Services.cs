@@ -151,7 +151,7 @@ namespace UnityEngine {
 	}
 
 	public struct AnimatorStateInfo {
-		public int shortNameHash;
+		public int fullPathHash;
 	}
 
 	// Keeps bools; the current state is Attack, Stop or Idle as they say.
@@ -175,7 +175,7 @@ namespace UnityEngine {
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo (int layer) {
 			string state = GetBool ("Attack") ? "Attack" : GetBool ("Stop") ? "Stop" : "Idle";
-			return new AnimatorStateInfo { shortNameHash = StringToHash (state) };
+			return new AnimatorStateInfo { fullPathHash = StringToHash ("Base Layer." + state) };
 		}
 	}
 
