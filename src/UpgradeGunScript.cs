@@ -191,10 +191,10 @@ public class UpgradeGunScript : MonoBehaviour {
 		// finger is down.
 		if (Input.touchCount > 0) {
 			Touch touch = Input.GetTouch (0);
-			Ray wp = Camera.main.ScreenPointToRay (touch.position);
+			Ray ray = Camera.main.ScreenPointToRay (touch.position);
 			RaycastHit hit;
 			
-			if (Physics.Raycast (wp, out hit, 20.0f)) {
+			if (Physics.Raycast (ray, out hit, 20.0f)) {
 					
 				//play button
 				if (hit.transform.tag == "playButton") {
