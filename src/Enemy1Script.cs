@@ -196,7 +196,7 @@ public class Enemy1Script : MonoBehaviour {
 			gameManager.GetComponent<GameManager>().enemiesKilled += 1;
 
 			// The marker sits under the radar, so it has to be destroyed separately.
-			Destroy(onRadar.gameObject);
+			Destroy(onRadar);
 			Destroy(gameObject);
 		}
 		

@@ -304,8 +304,7 @@ public class GameManager : MonoBehaviour
 			if (shareHit && touch.phase == TouchPhase.Ended) {
 				clickSound.GetComponent<SoundPlayer> ().PlaySound ();
 				// The shared amount matches what was credited: current money plus the kill bonus.
-				int cm = currentMoney + enemiesKilled * 2;
-				GameObject.Find ("Share").GetComponent<Share> ().ShareGame (cm);
+				GameObject.Find ("Share").GetComponent<Share> ().ShareGame (currentMoney + enemiesKilled * 2);
 			}
 		} else {
 			menuHit = false;

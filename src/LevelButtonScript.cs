@@ -15,7 +15,7 @@ public class LevelButtonScript : MonoBehaviour
 	void Start ()
 	{
 		// An object named "LevelSelect" must exist when this starts.
-		levelSelect = GameObject.Find ("LevelSelect").gameObject;
+		levelSelect = GameObject.Find ("LevelSelect");
 	}
 	
 	// Update is called once per frame

@@ -123,10 +123,6 @@ namespace UnityEngine {
 			Engine.objects.Add (this);
 		}
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public bool activeInHierarchy {
 			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
