@@ -53,7 +53,7 @@ public class Enemy1Script : MonoBehaviour {
 
 	public bool isSpider;
 	public Vector3 jumpPos;
-	public Vector3 jumpingScale = new Vector3(1,1,1);
+	public Vector3 jumpingScale = Vector3.one;
 	public float jumpScaleSpeed = 2f;
 	public float jumpSpeed = 2f;	
 	bool jumping;
@@ -259,7 +259,7 @@ public class Enemy1Script : MonoBehaviour {
 		
 		currentPos = transform.position;
 		playerPos = player.transform.position;
-		onRadarPos = new Vector3(0,0,0);
+		onRadarPos = Vector3.zero;
 				
 		// Each axis is scaled by radarLimit into 0..1 inside a square region, then signed.
 		// Example: radarLimit 10, enemy 4 right and 2 below gives (0.4, -0.2) before dividing by
@@ -316,7 +316,7 @@ public class Enemy1Script : MonoBehaviour {
 		float dx = pos2.x - pos1.x;
 		float dy = pos2.y - pos1.y;
 		float rad = Mathf.Atan2(dy, dx);		
-		float deg = rad *180 / 3.1415926535898f;
+		float deg = rad *180 / Mathf.PI;
 		return deg;
 	}
 

@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
 		// only when this scene creates one.
 		if (GameObject.Find ("AdManager") == null) {
 			_adManager = Instantiate (Resources.Load ("Prefabs/AdManager")) as GameObject;
-			_adManager.transform.position = new Vector3 (0, 0, 0);
+			_adManager.transform.position = Vector3.zero;
 			_adManager.name = "AdManager";
 
 			_adManager.GetComponent<AdManager> ().ShowBanner ();

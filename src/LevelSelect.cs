@@ -45,7 +45,7 @@ public class LevelSelect : MonoBehaviour {
 		// Create ad manager
 		if (GameObject.Find("AdManager") == null) {
 			adManager = Instantiate(Resources.Load("Prefabs/AdManager")) as GameObject;
-			adManager.transform.position = new Vector3(0.0f, 0.0f, 0.0f);
+			adManager.transform.position = Vector3.zero;
 			adManager.name = "AdManager";
 			adManager.GetComponent<AdManager>().ShowBanner();
 			adManager.GetComponent<AdManager>().LoadInterstitial();

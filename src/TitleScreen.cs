@@ -90,7 +90,7 @@ public class TitleScreen : MonoBehaviour {
 			// The interstitial is loaded only when the AdManager is first created; a reused one
 			// only shows its banner again.
 			adManager = Instantiate(Resources.Load("Prefabs/AdManager")) as GameObject;
-			adManager.transform.position = new Vector3(0,0,0);
+			adManager.transform.position = Vector3.zero;
 			adManager.name = "AdManager";
 
 			adManager.GetComponent<AdManager>().ShowBanner();

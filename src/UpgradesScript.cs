@@ -88,7 +88,7 @@ public class UpgradesScript : MonoBehaviour {
 		if (GameObject.Find ("AdManager") == null) {
 			//find it! oh no we can't find adManager!
 			adManager = Instantiate(Resources.Load("Prefabs/AdManager")) as GameObject;
-			adManager.transform.position = new Vector3(0,0,0);
+			adManager.transform.position = Vector3.zero;
 			// The name must match so that later GameObject.Find("AdManager") calls locate this
 			// instance.
 			adManager.name = "AdManager";

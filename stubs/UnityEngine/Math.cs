@@ -155,6 +155,7 @@ namespace UnityEngine {
 	}
 
 	public static class Mathf {
+		public const float PI = (float)Math.PI;
 		public const float Rad2Deg = 57.29578f;
 
 		public static float Abs (float f) {
